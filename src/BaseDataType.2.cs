@@ -19,7 +19,7 @@ namespace Obravel.ByteParser.DataTypes
 
         private const string Empty = "-";
 
-        public override byte Type
+        public byte Type
         {
             get { return Convert.ToByte(TypeValue); }
         }

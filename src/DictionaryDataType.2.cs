@@ -53,7 +53,7 @@ namespace Obravel.ByteParser.DataTypes
 
 		protected override Dictionary<TK, TV> Read(BinaryReader reader)
 		{
-			int count = ReadSize(reader);
+			int count = DataTypesSize.ReadSize(reader);
 			if (Log.ShouldLog(LogLevel.Verbose))
 			{
 				Log.d("Read Dictionary count = {0}", count);
@@ -88,7 +88,7 @@ namespace Obravel.ByteParser.DataTypes
 		{
 			if (data == null)
 			{
-				WriteSize(writer, 0);
+				DataTypesSize.WriteSize(writer, 0);
 				if (Log.ShouldLog(LogLevel.Verbose))
 				{
 					Log.d("Write Dictionary count = {0}", 0);
@@ -99,7 +99,7 @@ namespace Obravel.ByteParser.DataTypes
 			{
 				Log.d("Write Dictionary count = {0}", data.Count);
 			}
-			WriteSize(writer, data.Count);
+			DataTypesSize.WriteSize(writer, data.Count);
 			foreach (KeyValuePair<TK, TV> item in data)
 			{
 				KeyDataType.WriteData(writer, item.Key);

@@ -47,7 +47,7 @@ namespace Obravel.ByteParser.DataTypes
 
 		protected override List<T> Read(BinaryReader reader)
 		{
-			int count = ReadSize(reader);
+			int count = DataTypesSize.ReadSize(reader);
 			List<T> data = new List<T>();
 			for (int i = 0; i < count; i++)
 			{
@@ -60,10 +60,10 @@ namespace Obravel.ByteParser.DataTypes
 		{
 			if (data == null)
 			{
-				WriteSize(writer, 0);
+				DataTypesSize.WriteSize(writer, 0);
 				return;
 			}
-			WriteSize(writer, data.Count);
+			DataTypesSize.WriteSize(writer, data.Count);
 			foreach (T item in data)
 			{
 				ValueDataType.WriteData(writer, item);
