@@ -61,7 +61,7 @@ namespace Obravel.ByteParser.DataTypes
         }
     }
     
-    public class GuidArrayDataType : BaseSimpleArrayDataType<Guid, Guid[]>
+    public class GuidArrayDataType : BaseArrayDataType<Guid, Guid[]>
     {
         protected override Guid[] Create(ushort count)
         {

@@ -304,7 +304,7 @@ namespace Obravel.ByteParser.DataTypes
         /// </summary>
         public override bool IsObjectsChanged(T oldObj, T newObj)
         {
-            return oldObj.IBaseDTOEquals(newObj);
+            return !oldObj.IBaseDTOEquals(newObj);
         }
 
         public override T CustomParse(string value)

@@ -181,7 +181,7 @@ namespace Obravel.ByteParser.DataTypes
         /// </summary>
         public override bool IsObjectsChanged(T oldObj, T newObj)
         {
-            return oldObj.IBaseDTOEquals(newObj);
+            return !oldObj.IBaseDTOEquals(newObj);
         }
 
 

@@ -46,8 +46,8 @@ namespace Obravel.ByteParser.DataTypes.Generic
             // Text form is "from:to", for example "3:7". Empty parts are dropped, so ":7" sets
             // from and not to.
             var data = value.Split(new[] {':'}, System.StringSplitOptions.RemoveEmptyEntries);
-            var from = data.Length != 0 ? DataType.Parse(data[0]) : default(T);
-            var to = data.Length > 1 ? DataType.Parse(data[1]) : default(T);
+            var from = data.Length != 0 ? DataType.Parse(data[0]) : DataType.GetDefaultObject;
+            var to = data.Length > 1 ? DataType.Parse(data[1]) : DataType.GetDefaultObject;
             var range = new T();
             range.Init(from, to);
             return range;

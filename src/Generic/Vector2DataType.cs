@@ -46,8 +46,8 @@ namespace Obravel.ByteParser.DataTypes.Generic
             // Text form is "x:y", for example "1.5:2". Empty parts are dropped, so ":2" sets x and
             // not y.
             var data = value.Split(new[] {':'}, System.StringSplitOptions.RemoveEmptyEntries);
-            var from = data.Length != 0 ? DataType.Parse(data[0]) : default(T);
-            var to = data.Length > 1 ? DataType.Parse(data[1]) : default(T);
+            var from = data.Length != 0 ? DataType.Parse(data[0]) : DataType.GetDefaultObject;
+            var to = data.Length > 1 ? DataType.Parse(data[1]) : DataType.GetDefaultObject;
             var range = new T();
             range.Init(from, to);
             return range;
