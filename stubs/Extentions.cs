@@ -41,11 +41,10 @@ namespace Obravel.Extentions
 
         /// <summary>
         /// The public instance properties of type that carry TAttribute, looked up once per type.
-        /// Callers get their own copy of the list.
         /// </summary>
         public static List<CachedProperty<TAttribute>> GetCachedProperties<TAttribute>(this Type type) where TAttribute : Attribute
         {
-            var properties = (List<CachedProperty<TAttribute>>)Cache.GetOrAdd(Tuple.Create(type, typeof(TAttribute)), key =>
+            return (List<CachedProperty<TAttribute>>)Cache.GetOrAdd(Tuple.Create(type, typeof(TAttribute)), key =>
             {
                 var list = new List<CachedProperty<TAttribute>>();
                 foreach (var propertyInfo in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
@@ -58,7 +57,6 @@ namespace Obravel.Extentions
                 }
                 return list;
             });
-            return new List<CachedProperty<TAttribute>>(properties);
         }
     }
 
