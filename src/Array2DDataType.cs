@@ -14,7 +14,7 @@ namespace Obravel.ByteParser.DataTypes
  
         protected virtual string ToViewStringSeparator { get { return ","; } }
  
-        protected virtual string ToEditStringSeparator { get { return "\r\n"; } }
+        protected virtual string ToEditStringSeparator { get { return ","; } }
  
         protected virtual char[] CustomParseSplitChars
         {
@@ -249,8 +249,8 @@ namespace Obravel.ByteParser.DataTypes
                 return new string[0, 0];
             }
 
-            // The first row keeps empty entries, but later rows drop them. The first row sets the
-            // column count that every other row must match.
+            // Every row keeps its empty entries. The first row sets the column count that every
+            // other row must match.
             var columns = rows[0].Split(new[] { ',' });
             if (columns.Length == 0)
             {
@@ -267,7 +267,7 @@ namespace Obravel.ByteParser.DataTypes
 
             for (int i = 1; i < rows.Length; i++)
             {
-                columns = rows[i].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                columns = rows[i].Split(new[] { ',' });
                  
                 // A row whose column count differs from the first row throws, rather than being
                 // padded.

@@ -63,6 +63,7 @@ public class CollectionTests
         Assert.Equal("1,2,3" + Environment.NewLine + "4,5,6", text);
         var dataType = BaseLibrary.GetValue<int[,]>();
         Assert.Equal(grid, dataType.Parse(text));
+        Assert.Equal(grid, dataType.Parse(grid.ToEditString()));
         var error = Assert.Throws<Exception>(() => dataType.Parse("1,2,3\n4,5"));
         Assert.Contains("column count = 2", error.Message);
     }
