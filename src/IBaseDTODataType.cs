@@ -85,6 +85,11 @@ namespace Obravel.ByteParser.DataTypes
                     reader.BaseStream.Position = readStepPosition + size;
                 }
             }
+            else
+            {
+                // WriteData gives such a type only the one-byte empty mask.
+                ReadMask(reader);
+            }
 
             return obj;
         }
@@ -235,8 +240,8 @@ namespace Obravel.ByteParser.DataTypes
 
         /// <summary>
         /// Reverses WriteMask: it counts leading 1 bits up to the first 0, keeps the rest of that
-        /// byte, then reads countByte more bytes. The result can be longer than the property count,
-        /// and the padding bits are 0.
+        /// byte, then reads the mask's remaining bytes. The result can be longer than the property
+        /// count, and the padding bits are 0.
         /// </summary>
         public System.Collections.BitArray ReadMask(System.IO.BinaryReader reader)
         {
@@ -260,9 +265,7 @@ namespace Obravel.ByteParser.DataTypes
 
                     // Number of flag slots after the terminator. Example: countByte 0 gives 7 bits
                     // from one byte; countByte 1 gives 6 + 8 = 14 bits from two bytes.
-                    int i1 = 8 - ((countByte + 1)%8);
-
-                    bits = new System.Collections.BitArray(countByte*8 + i1);
+                    bits = new System.Collections.BitArray(7*(countByte + 1));
                     i++;
 
                     for (; i < bitArray.Count; i++)
@@ -275,7 +278,8 @@ namespace Obravel.ByteParser.DataTypes
 
             if (countByte > 0)
             {
-                var arr = new System.Collections.BitArray(reader.ReadBytes(countByte));
+                // The leading bits may span several bytes, so only the bytes not yet read are read.
+                var arr = new System.Collections.BitArray(reader.ReadBytes((bits.Length - index)/8));
                 // The extra bytes must exactly fill the remaining slots, otherwise the leading
                 // count and the mask length disagree.
                 if (arr.Length != (bits.Length - index))

@@ -34,6 +34,10 @@ public class DtoTests
         public int? Discount { get; set; }
     }
 
+    public class Blank : IBaseDTO
+    {
+    }
+
     public struct Point : IBaseDTO
     {
         [DataMember(Order = 0, IsRequired = true)]
@@ -93,14 +97,36 @@ public class DtoTests
     }
 
     [Fact]
-    public void MasksOfManyPropertiesReadBack()
+    public void ADtoWithoutDataMembersReadsBackItsOneByte()
+    {
+        var list = new List<byte>(new Blank().ToBytes());
+        list.AddRange(7.ToBytes());
+        using (var reader = new System.IO.BinaryReader(new System.IO.MemoryStream(list.ToArray())))
+        {
+            Assert.NotNull(reader.ToDataType<Blank>());
+            Assert.Equal(7, reader.ToDataType<int>());
+        }
+    }
+
+    [Theory]
+    [InlineData(10, 2)]
+    [InlineData(49, 8)]
+    [InlineData(60, 9)]
+    public void MasksOfManyPropertiesReadBack(int count, int length)
     {
         var dataType = BaseLibrary.GetValue<Item>() as IBaseDTODataType<Item>;
-        var flags = new[] { true, false, true, true, false, false, true, false, true, true };
+        var flags = new bool[count];
+        for (int i = 0; i < count; i++)
+        {
+            flags[i] = i % 3 != 1;
+        }
+
         var stream = new System.IO.MemoryStream();
         dataType.WriteMask(new System.IO.BinaryWriter(stream), flags);
-        Assert.Equal(2, stream.Length);
-        var bits = dataType.ReadMask(new System.IO.BinaryReader(new System.IO.MemoryStream(stream.ToArray())));
+        Assert.Equal(length, stream.Length);
+        var reader = new System.IO.BinaryReader(new System.IO.MemoryStream(stream.ToArray()));
+        var bits = dataType.ReadMask(reader);
+        Assert.Equal(length, reader.BaseStream.Position);
         for (int i = 0; i < flags.Length; i++)
         {
             Assert.Equal(flags[i], bits[i]);
