@@ -63,9 +63,9 @@ namespace Obravel.ByteParser.DataTypes
 
         protected void WriteSize(BinaryWriter writer, int length)
         {
-            // The count travels as a ushort, so the array length must stay within 65535 for the
-            // count to match the elements written after it.
-            this.SizeDataType.WriteData(writer, (ushort)length);
+            // The count travels as a ushort; a longer array throws rather than write a count that
+            // does not match the elements written after it.
+            this.SizeDataType.WriteData(writer, checked((ushort)length));
         }
 
         public override void WriteData(BinaryWriter writer, TA data)

@@ -20,9 +20,9 @@ namespace Obravel.ByteParser.Types
  
         private void Set(string imageStr)
         {
-            // int.Parse uses the current culture and throws on null, empty or non-numeric text, or
-            // on values outside the int range.
-            this.ImageId = int.Parse(imageStr);
+            // int.Parse reads the invariant digits ToString writes and throws on null, empty or
+            // non-numeric text, or on values outside the int range.
+            this.ImageId = int.Parse(imageStr, CultureInfo.InvariantCulture);
         }
  
         public ImageType(int imgId)
