@@ -28,6 +28,10 @@ public class CollectionTests
         Assert.False(dictionaries.IsObjectsChanged(new Dictionary<string, int> { { "a", 1 } }, new Dictionary<string, int> { { "a", 1 } }));
         Assert.True(dictionaries.IsObjectsChanged(new Dictionary<string, int> { { "a", 1 } }, new Dictionary<string, int> { { "b", 1 } }));
         Assert.True(dictionaries.IsObjectsChanged(new Dictionary<string, int> { { "a", 1 } }, new Dictionary<string, int> { { "a", 2 } }));
+        var ranges = BaseLibrary.GetValue<Range<int>>();
+        Assert.False(ranges.IsObjectsChanged(new Range<int>(1, 2), new Range<int>(1, 2)));
+        Assert.True(ranges.IsObjectsChanged(new Range<int>(1, 2), new Range<int>(1, 3)));
+        Assert.False(new RangeDataType<LongDataType, long>().IsObjectsChanged(new Range<long>(1, 2), new Range<long>(1, 2)));
     }
 
     [Fact]

@@ -43,6 +43,11 @@ namespace Obravel.ByteParser.DataTypes.Generic
 			DataType.WriteData(writer, data.To);
 		}
 
+		public override bool IsObjectsChanged(Range<T> oldObj, Range<T> newObj)
+		{
+			return DataType.IsObjectsChanged(oldObj.From, newObj.From) || DataType.IsObjectsChanged(oldObj.To, newObj.To);
+		}
+
 		public override Range<T> CustomParse(string value)
 		{
 			// Empty pieces are dropped, so ":5" parses as From = 5 with To left at default(T), not

@@ -41,6 +41,12 @@ namespace Obravel.ByteParser.DataTypes.Generic
             DataType.ToByteArray(writer, data.ToO);
         }
 
+        public override bool IsObjectsChanged(T oldObj, T newObj)
+        {
+            // Each end is compared by the element type, as a range has no Equals of its own.
+            return DataType.IsObjectsChanged(oldObj.FromO, newObj.FromO) || DataType.IsObjectsChanged(oldObj.ToO, newObj.ToO);
+        }
+
         public override T CustomParse(string value)
         {
             // Text form is "from:to", for example "3:7". Empty parts are dropped, so ":7" sets
