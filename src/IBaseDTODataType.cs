@@ -252,7 +252,7 @@ namespace Obravel.ByteParser.DataTypes
 
             while (readByte)
             {
-                var bitArray = new System.Collections.BitArray(reader.ReadBytes(1));
+                var bitArray = new System.Collections.BitArray(new[] { reader.ReadByte() });
                 for (var i = 0; i < bitArray.Count; i++)
                 {
                     if (bitArray[i])

@@ -81,6 +81,9 @@ public class SimpleValueTests
             Assert.Equal((short)7, reader.ToDataType<short>());
             Assert.Equal((byte)0, reader.ToDataType<byte>());
         }
+
+        // A DTO mask whose leading bits run past the end of the data.
+        Assert.Null(new byte[] { 0xFF }.ToDataType<DtoTests.Item>().Name);
     }
 
     [Fact]
