@@ -51,9 +51,9 @@ namespace Obravel.ByteParser.DataTypes
         {
             if (!reader.BaseStream.CanRead)
                 return DefaultObject;
-            if (@reader.BaseStream.Position >= reader.BaseStream.Length)
+            if (reader.BaseStream.Position >= reader.BaseStream.Length)
                 return DefaultObject;
-            if (@reader.BaseStream.Position + Size > @reader.BaseStream.Length)
+            if (reader.BaseStream.Position + Size > reader.BaseStream.Length)
                 return DefaultObject;
             try
             {
