@@ -6,13 +6,13 @@ using Obravel.Logger;
 namespace Obravel.ByteParser.DataTypes
 {
     /// <summary>
-    /// T1 is the enum whose value becomes the one-byte type code, so its underlying values must fit
-    /// in a byte or Type throws.
+    /// TTypeCode is the enum whose value becomes the one-byte type code, so its underlying values
+    /// must fit in a byte or Type throws.
     /// </summary>
-    public abstract class BaseDataType<T, T1> : BaseDataType where T1 : struct, IComparable
+    public abstract class BaseDataType<T, TTypeCode> : BaseDataType where TTypeCode : struct, IComparable
     {
         protected abstract T DefaultObject { get; }
-        protected abstract T1 TypeValue { get; }
+        protected abstract TTypeCode TypeValue { get; }
         protected abstract T Read(BinaryReader reader);
         public abstract void WriteData(BinaryWriter writer, T data);
         public abstract T CustomParse(string value);
