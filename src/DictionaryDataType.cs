@@ -132,17 +132,17 @@ namespace Obravel.ByteParser.DataTypes
             var lines = value.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             var dic = new T();
 
-            foreach (var values in lines)
+            foreach (var line in lines)
             {
                 // Only the first two parts are used, so for "a:b:c" the value is "b". Empty parts
                 // are dropped, so ":x" gives one part and the line is skipped.
-                var userInfo = values.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-                if (userInfo.Length < 2) { continue; }
-                var key = this.KeyDataType.Parse(userInfo[0]);
+                var keyValues = line.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                if (keyValues.Length < 2) { continue; }
+                var key = this.KeyDataType.Parse(keyValues[0]);
 
                 if (!dic.Contains(key))
                 {
-                    dic.Add(key, this.ValueDataType.Parse(userInfo[1]));
+                    dic.Add(key, this.ValueDataType.Parse(keyValues[1]));
                 }
             }
 

@@ -46,11 +46,11 @@ namespace Obravel.ByteParser.DataTypes.Generic
             // Text form is "x:y", for example "1.5:2". Empty parts are dropped, so ":2" sets x and
             // not y.
             var data = value.Split(new[] {':'}, System.StringSplitOptions.RemoveEmptyEntries);
-            var from = data.Length != 0 ? DataType.Parse(data[0]) : DataType.GetDefaultObject;
-            var to = data.Length > 1 ? DataType.Parse(data[1]) : DataType.GetDefaultObject;
-            var range = new T();
-            range.Init(from, to);
-            return range;
+            var x = data.Length != 0 ? DataType.Parse(data[0]) : DataType.GetDefaultObject;
+            var y = data.Length > 1 ? DataType.Parse(data[1]) : DataType.GetDefaultObject;
+            var point = new T();
+            point.Init(x, y);
+            return point;
         }
     }
 }
