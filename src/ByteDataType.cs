@@ -32,7 +32,7 @@ namespace Obravel.ByteParser.DataTypes
   
         public int MaxValue
         {
-            get { return 255; }
+            get { return byte.MaxValue; }
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Obravel.ByteParser.DataTypes
 
         protected override Guid Read(BinaryReader reader)
         {
-            return new Guid(reader.ReadBytes(16));
+            return new Guid(reader.ReadBytes(Size));
         }
 
         public override void WriteData(BinaryWriter writer, Guid data)

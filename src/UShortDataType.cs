@@ -32,7 +32,7 @@ namespace Obravel.ByteParser.DataTypes
   
         public int MaxValue
         {
-            get { return 65535; }
+            get { return ushort.MaxValue; }
         }
 
         /// <summary>
