@@ -98,9 +98,7 @@ namespace Obravel.ByteParser.DataTypes
                     }
                 }
 
-                var o = propertyInfo.GetValue(data);
-                Type type = propertyInfo.PropertyInfo.PropertyType;
-                o.ToBytes(type, writer);
+                value.ToBytes(propertyInfo.PropertyInfo.PropertyType, writer);
             }
         }
         #endregion
